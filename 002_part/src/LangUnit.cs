@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 
 public partial class LangUnit : DependencyObject {
@@ -204,6 +205,86 @@ public partial class LangUnit : DependencyObject {
     public string StringWindow_Settings {
         get { return (string)GetValue(StringWindow_SettingsProperty); }
         set { SetValue(StringWindow_SettingsProperty, value); }
+    }
+
+    public string StringLabel_DownTitle {
+        get { return (string)GetValue(StringLabel_DownTitleProperty); }
+        set { SetValue(StringLabel_DownTitleProperty, value); }
+    }
+
+    public string StringLabel_CancelDownload {
+        get { return (string)GetValue(StringLabel_CancelDownloadProperty); }
+        set { SetValue(StringLabel_CancelDownloadProperty, value); }
+    }
+
+    public string StringLabel_Tips {
+        get { return (string)GetValue(StringLabel_TipsProperty); }
+        set { SetValue(StringLabel_TipsProperty, value); }
+    }
+
+    public string StringLabel_Restarting {
+        get { return (string)GetValue(StringLabel_RestartingProperty); }
+        set { SetValue(StringLabel_RestartingProperty, value); }
+    }
+
+    public string StringLogin_Unlogin {
+        get { return (string)GetValue(StringLogin_UnloginProperty); }
+        set { SetValue(StringLogin_UnloginProperty, value); }
+    }
+
+    /// <summary>
+    /// The placeholders of the display names: the first stands for the short custom name, the
+    /// second for the full one.
+    /// </summary>
+    public IEnumerable<string> ReplaceStrs {
+        get { return (IEnumerable<string>)GetValue(ReplaceStrsProperty); }
+        set { SetValue(ReplaceStrsProperty, value); }
+    }
+
+    public static readonly DependencyProperty StringMsg_ExchangeSuccessedProperty = Register(nameof(StringMsg_ExchangeSuccessed));
+    public static readonly DependencyProperty StringMsg_ExitTELBEZOProperty = Register(nameof(StringMsg_ExitTELBEZO));
+    public static readonly DependencyProperty StringMsg_ExportSuccessedProperty = Register(nameof(StringMsg_ExportSuccessed));
+    public static readonly DependencyProperty StringMsg_HasExistsColorNameProperty = Register(nameof(StringMsg_HasExistsColorName));
+    public static readonly DependencyProperty StringMsg_InputPasswordForModifyProperty = Register(nameof(StringMsg_InputPasswordForModify));
+    public static readonly DependencyProperty StringMsg_LoginedTipsProperty = Register(nameof(StringMsg_LoginedTips));
+    public static readonly DependencyProperty StringMsg_MainWindowIsOpenProperty = Register(nameof(StringMsg_MainWindowIsOpen));
+    public static readonly DependencyProperty StringMsg_ModifyPasswordSuccessedProperty = Register(nameof(StringMsg_ModifyPasswordSuccessed));
+    public static readonly DependencyProperty StringMsg_ModifySuccessedProperty = Register(nameof(StringMsg_ModifySuccessed));
+    public static readonly DependencyProperty StringMsg_NoMatchProperty = Register(nameof(StringMsg_NoMatch));
+    public static readonly DependencyProperty StringMsg_NotSupportFileTypeProperty = Register(nameof(StringMsg_NotSupportFileType));
+    public static readonly DependencyProperty StringMsg_PleaseWaitProperty = Register(nameof(StringMsg_PleaseWait));
+    public static readonly DependencyProperty StringMsg_QuitProperty = Register(nameof(StringMsg_Quit));
+    public static readonly DependencyProperty StringMsg_ReplaceAllSuccessedProperty = Register(nameof(StringMsg_ReplaceAllSuccessed));
+    public static readonly DependencyProperty StringMsg_ReplaceSuccessedProperty = Register(nameof(StringMsg_ReplaceSuccessed));
+    public static readonly DependencyProperty StringMsg_SaveColorNullNameProperty = Register(nameof(StringMsg_SaveColorNullName));
+    public static readonly DependencyProperty StringMsg_SaveFailedProperty = Register(nameof(StringMsg_SaveFailed));
+    public static readonly DependencyProperty StringMsg_SelectDefaultDomainTypeProperty = Register(nameof(StringMsg_SelectDefaultDomainType));
+    public static readonly DependencyProperty StringMsg_SelectMemoryLibProperty = Register(nameof(StringMsg_SelectMemoryLib));
+    public static readonly DependencyProperty StringMsg_SelectNoItemsProperty = Register(nameof(StringMsg_SelectNoItems));
+    public static readonly DependencyProperty StringMsg_TipProperty = Register(nameof(StringMsg_Tip));
+    public static readonly DependencyProperty StringMsg_TranslatingProperty = Register(nameof(StringMsg_Translating));
+    public static readonly DependencyProperty StringMsg_WarnningProperty = Register(nameof(StringMsg_Warnning));
+    public static readonly DependencyProperty StringWindow_AboutProperty = Register(nameof(StringWindow_About));
+    public static readonly DependencyProperty StringWindow_AddMemoryLibProperty = Register(nameof(StringWindow_AddMemoryLib));
+    public static readonly DependencyProperty StringWindow_AddSentencePairProperty = Register(nameof(StringWindow_AddSentencePair));
+    public static readonly DependencyProperty StringWindow_FindAndReplaceProperty = Register(nameof(StringWindow_FindAndReplace));
+    public static readonly DependencyProperty StringWindow_FirstMemoryLibProperty = Register(nameof(StringWindow_FirstMemoryLib));
+    public static readonly DependencyProperty StringWindow_GetChatAddressProperty = Register(nameof(StringWindow_GetChatAddress));
+    public static readonly DependencyProperty StringWindow_ModifyPasswordProperty = Register(nameof(StringWindow_ModifyPassword));
+    public static readonly DependencyProperty StringWindow_MyMemoriesAndFilesProperty = Register(nameof(StringWindow_MyMemoriesAndFiles));
+    public static readonly DependencyProperty StringWindow_SelectFilePathProperty = Register(nameof(StringWindow_SelectFilePath));
+    public static readonly DependencyProperty StringWindow_SelectPdfProperty = Register(nameof(StringWindow_SelectPdf));
+    public static readonly DependencyProperty StringWindow_SetLangProperty = Register(nameof(StringWindow_SetLang));
+    public static readonly DependencyProperty StringWindow_SettingsProperty = Register(nameof(StringWindow_Settings));
+    public static readonly DependencyProperty StringLabel_DownTitleProperty = Register(nameof(StringLabel_DownTitle));
+    public static readonly DependencyProperty StringLabel_CancelDownloadProperty = Register(nameof(StringLabel_CancelDownload));
+    public static readonly DependencyProperty StringLabel_TipsProperty = Register(nameof(StringLabel_Tips));
+    public static readonly DependencyProperty StringLabel_RestartingProperty = Register(nameof(StringLabel_Restarting));
+    public static readonly DependencyProperty StringLogin_UnloginProperty = Register(nameof(StringLogin_Unlogin));
+    public static readonly DependencyProperty ReplaceStrsProperty = Register(nameof(ReplaceStrs), typeof(IEnumerable<string>));
+
+    private static DependencyProperty Register(string name, Type type = null) {
+        return DependencyProperty.Register(name, type ?? typeof(string), typeof(LangUnit));
     }
 
     /// <summary>

@@ -21,6 +21,7 @@ namespace Update.Entry
         {
             this.UpdateEntryParas = _Par;
             this.testDownPath = _testDownPath;
+            UpdateLanguageManager.Init(_Par);
 
             if(testDownPath!=null)
                 if (!Directory.Exists(testDownPath))

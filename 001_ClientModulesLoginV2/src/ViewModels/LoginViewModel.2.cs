@@ -1,29 +1,18 @@
 using Client.Basic;
 using Client.Common.Base;
 using Client.Common.ViewModel;
-using Client.Controls.ESTabControl;
-using Client.Controls.ESWindow;
-using Client.Controls.LoginControl;
-using Client.Controls.LoginControl.Event;
 using Client.Controls.Themes;
 using Client.EntityModels.Enums;
 using Client.EntityModels.Login;
 using Client.EntityModels.Menu;
 using Client.MapModels;
-using Client.Modules.LoginV2.Event;
 using Client.Modules.LoginV2.Views;
 using Client.Service;
-using Client.Service.WcfService;
+using StaticService = Client.Service.StaticService;
 using Core.ClientService.Client;
-using Core.ClientService.DataContract;
 using Core.Model;
 using Lib.Log;
 using Newtonsoft.Json;
-using Prism.Commands;
-using Prism.Events;
-using Prism.Regions;
-using STSdb4.Data;
-using STSdb4.Database;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -37,6 +26,28 @@ namespace Client.Modules.LoginV2.ViewModels
 {
     public partial class LoginViewModel : ViewModelBase
     {
+        private TransFileType _transFileType;
+        private string _translatePercent;
+        private string _transFileName;
+
+        public TransFileType TransFileType
+        {
+            get { return _transFileType; }
+            set { SetProperty(ref _transFileType, value, "TransFileType"); }
+        }
+
+        public string TranslatePercent
+        {
+            get { return _translatePercent; }
+            set { SetProperty(ref _translatePercent, value, "TranslatePercent"); }
+        }
+
+        public string TransFileName
+        {
+            get { return _transFileName; }
+            set { SetProperty(ref _transFileName, value, "TransFileName"); }
+        }
+
         private void UpdateTranslateMenu(object Arg)
         {
             // Arg's string must parse as a boolean, or Convert throws. The flag goes both to this

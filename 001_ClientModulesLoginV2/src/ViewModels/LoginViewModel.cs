@@ -1,16 +1,13 @@
 using Client.Basic;
 using Client.Common.Base;
 using Client.Common.ViewModel;
-using Client.Controls.Base;
 using Client.EntityModels.Login;
 using Client.MapModels;
 using Client.Modules.Components;
 using Client.Modules.LoginV2.Base;
-using Client.Modules.LoginV2.Control;
 using Client.Service.LocalService;
 using Client.Service.StaticService;
 using Core.ClientService.Client;
-using Core.ClientService.Model;
 using Lib.Log;
 using Prism.Interactivity.InteractionRequest;
 using System;
@@ -24,6 +21,99 @@ namespace Client.Modules.LoginV2.ViewModels
 {
     public partial class LoginViewModel : Client.Common.ViewModel.ViewModelBase
     {
+        private bool _IsAddFirstMemory;
+        private bool _isToggleMenu;
+        private bool _isCorner;
+        private bool _IsShowGuide;
+        private bool _IsMenuDragStart;
+        private bool _IsMenuDragging;
+        private bool _IsMenuDragged;
+        private bool _IsOverOnMenu;
+        private bool _IsShowMenu;
+        private bool _IsExpandLeft;
+        private bool _IsExpandRight;
+        private bool _showMenuOuter;
+        private bool _ToPreLogin;
+        private bool _IsStartLogoEnd;
+        private bool _isHasFile;
+        private bool _isExpandLang;
+        private ObservableCollection<DemoModel> _FileDemoModels;
+        private ObservableCollection<UIModel> _logoUIModels;
+        private UIModel _RightGridModel;
+        private UIModel _LeftGridModel;
+        private UIModel _TopGridModel;
+        private UIModel _UITransModel;
+        private UIModel _LoginInputModel;
+        private ICommand _endCommand;
+        private string _CulName;
+        private UIModel _SplitFileModel;
+        private UIModel _MenuModel;
+        private UIModel _StartLogoModel;
+        private UIModel _NotifyModel;
+        private Client.Common.Transition.RotateDirection _Direction;
+        private bool _ShowFirstMemory;
+        private bool _IsNotConnecting;
+        private bool _IsUpdateConnecting;
+        private bool _IsClientConnecting;
+        private ICommand _LeftEndCommand;
+        private bool _IsNormalAniStart;
+        private bool _IsNormalStartShow;
+        private UserInfoVModel userInfoVModel = new UserInfoVModel();
+        private bool _ShowSplitTranslatedInfo;
+        private string _SplitTranslatedFileName;
+        private UserConfigVModel userConfig;
+        private string _backImagePath;
+        private string _LoginLogo;
+        private string _MainLogo;
+        private ICommand _RightEndCommand;
+        private string _NotifyName;
+        private ObservableCollection<MenuInfoVModel> _mainmenus;
+        private ObservableCollection<MenuInfoVModel> _menus;
+        private bool _OpenCapsLock;
+        private bool _isSplit;
+        private double _batchpercent;
+        private int _batchindex;
+        private ICommand _DeleteLocalRecordCommand;
+        private LocalTransModel _CurrentBatchFile;
+        private ObservableCollection<LocalTransModel> _CurrentBatchFiles;
+        private ObservableCollection<MenuInfoVModel> _NotifyMenus;
+        private CountryRegion _CountryRegion;
+        private ObservableCollection<MenuInfoVModel> _domainModels;
+        private MenuInfoVModel _domainCBModel;
+        private ObservableCollection<FlagInfoVModel> _FlagLists;
+        private FlagInfoVModel _leftFlag;
+        private FlagInfoVModel _rightFlag;
+        private bool isAutoLogin;
+        private ObservableCollection<LocalEventModel> loginusers;
+        private bool _isTranslating;
+        private bool _isLoginFailed;
+
+        public LoginViewModel()
+        {
+            LoginCommand = new RelayCommand(o => { throw new NotImplementedException(); });
+        }
+
+        private LocalClientService LocalClientService { get; } = new LocalClientService();
+
+        /// <summary>
+        /// When true, hovering drives the menu: IsShowMenu follows IsOverOnMenu and IsMenuDragging.
+        /// </summary>
+        public bool IsEnableOverMenu { get; set; }
+
+        public bool IsTranslating
+        {
+            get { return _isTranslating; }
+            set { SetProperty(ref _isTranslating, value, "IsTranslating"); }
+        }
+
+        public bool IsLoginFailed
+        {
+            get { return _isLoginFailed; }
+            set { SetProperty(ref _isLoginFailed, value, "IsLoginFailed"); }
+        }
+
+        public RelayCommand LoginCommand { get; set; }
+
         /// <summary>
         /// 显示帮助文档
         /// </summary>
@@ -1140,6 +1230,16 @@ namespace Client.Modules.LoginV2.ViewModels
                 return;
             }
             NotifyName = name + " : " + CacheService.Current.User.UserName;
+        }
+
+        public Task<Tuple<UserInfoVModel, bool>> InitLocalData()
+        {
+            throw new NotImplementedException();
+        }
+
+        public string GetDisplayVersionName(string domainType)
+        {
+            throw new NotImplementedException();
         }
 
         private static void CheckUpdateLocalDB()

@@ -1,0 +1,14 @@
+namespace Client.Modules.LoginV2.Base
+{
+    public class UIModel
+    {
+    }
+
+    public class DemoModel
+    {
+    }
+
+    public class LocalTransModel
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace Update.Entry
+{
+    public interface IUpdatePara
+    {
+    }
+
+    public enum UpdateType
+    {
+        TELBEZO,
+        DrariniaConverter,
+        SandGlass
+    }
+}

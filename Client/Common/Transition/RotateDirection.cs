@@ -1,0 +1,6 @@
+namespace Client.Common.Transition
+{
+    public enum RotateDirection
+    {
+    }
+}

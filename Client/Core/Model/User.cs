@@ -1,0 +1,7 @@
+namespace Core.Model
+{
+    public class User
+    {
+        public string UserName { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Client.EntityModels.Enums
+{
+    public enum TransFileType
+    {
+    }
+}

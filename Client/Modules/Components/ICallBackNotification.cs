@@ -1,0 +1,6 @@
+namespace Client.Modules.Components
+{
+    public interface ICallBackNotification
+    {
+    }
+}
