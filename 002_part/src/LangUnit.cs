@@ -232,9 +232,19 @@ public partial class LangUnit : DependencyObject {
         set { SetValue(StringLogin_UnloginProperty, value); }
     }
 
+    public string StringVersion_Pro {
+        get { return (string)GetValue(StringVersion_ProProperty); }
+        set { SetValue(StringVersion_ProProperty, value); }
+    }
+
+    public string StringVersion_Standard {
+        get { return (string)GetValue(StringVersion_StandardProperty); }
+        set { SetValue(StringVersion_StandardProperty, value); }
+    }
+
     /// <summary>
-    /// The placeholders of the display names: the first stands for the short custom name, the
-    /// second for the full one.
+    /// The short and the full name within the display names, which a custom edition's names
+    /// replace in that order.
     /// </summary>
     public IEnumerable<string> ReplaceStrs {
         get { return (IEnumerable<string>)GetValue(ReplaceStrsProperty); }
@@ -281,6 +291,8 @@ public partial class LangUnit : DependencyObject {
     public static readonly DependencyProperty StringLabel_TipsProperty = Register(nameof(StringLabel_Tips));
     public static readonly DependencyProperty StringLabel_RestartingProperty = Register(nameof(StringLabel_Restarting));
     public static readonly DependencyProperty StringLogin_UnloginProperty = Register(nameof(StringLogin_Unlogin));
+    public static readonly DependencyProperty StringVersion_ProProperty = Register(nameof(StringVersion_Pro));
+    public static readonly DependencyProperty StringVersion_StandardProperty = Register(nameof(StringVersion_Standard));
     public static readonly DependencyProperty ReplaceStrsProperty = Register(nameof(ReplaceStrs), typeof(IEnumerable<string>));
 
     private static DependencyProperty Register(string name, Type type = null) {

@@ -14,7 +14,7 @@ namespace Client.Tests
             UpdateLanguageManager.Init(new UpdateEntryParas { UILang = "en-US", IsForeignVersion = true });
 
             Assert.Equal("Not logged in", LanguageManager.Lang.StringLogin_Unlogin);
-            Assert.Equal(new[] { "{ShortName}", "{Name}" }, LanguageManager.Lang.ReplaceStrs);
+            Assert.Equal(new[] { "CL", "Client" }, LanguageManager.Lang.ReplaceStrs);
             Assert.Equal("Downloading update", UpdateLanguageManager.Lang.StringLabel_DownTitle);
             Assert.True(UpdateLanguageManager.IsForeignVersion);
             Assert.Null(LanguageManager.Lang.StringWindow_SelectPdf);

@@ -8,11 +8,13 @@ using Client.Modules.LoginV2.Base;
 using Client.Service.LocalService;
 using Client.Service.StaticService;
 using Core.ClientService.Client;
+using Core.Model;
 using Lib.Log;
 using Prism.Interactivity.InteractionRequest;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Net;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -90,7 +92,12 @@ namespace Client.Modules.LoginV2.ViewModels
 
         public LoginViewModel()
         {
-            LoginCommand = new RelayCommand(o => { throw new NotImplementedException(); });
+            MessageBase.Register("UpdateTranslateMenu", UpdateTranslateMenu);
+            MessageBase.Register("SetTransFileType", SetTransFileType);
+            MessageBase.Register("SetTranslatePercent", SetTranslatePercent);
+            MessageBase.Register("SetTransFileName", SetTransFileName);
+            LoginCommand = new RelayCommand(async o => await Login());
+            LogoutCommand = new RelayCommand(o => NormalRestart());
         }
 
         private LocalClientService LocalClientService { get; } = new LocalClientService();
@@ -113,6 +120,8 @@ namespace Client.Modules.LoginV2.ViewModels
         }
 
         public RelayCommand LoginCommand { get; set; }
+
+        public RelayCommand LogoutCommand { get; set; }
 
         /// <summary>
         /// 显示帮助文档
@@ -1232,14 +1241,56 @@ namespace Client.Modules.LoginV2.ViewModels
             NotifyName = name + " : " + CacheService.Current.User.UserName;
         }
 
+        /// <summary>
+        /// Merges an old database, restores the last user into UserInfo and answers whether his
+        /// password was remembered.
+        /// </summary>
         public Task<Tuple<UserInfoVModel, bool>> InitLocalData()
         {
-            throw new NotImplementedException();
+            return Task.Run(() =>
+            {
+                CheckUpdateLocalDB();
+                UserInfo = new UserInfoVModel
+                {
+                    UserName = LocalClientService.GetAdditional("UserName"),
+                    Password = LocalClientService.GetAdditional("Password")
+                };
+                return Tuple.Create(UserInfo, !string.IsNullOrEmpty(UserInfo.Password));
+            });
         }
 
         public string GetDisplayVersionName(string domainType)
         {
-            throw new NotImplementedException();
+            return domainType == "Pro" ? LanguageManager.Lang.StringVersion_Pro : LanguageManager.Lang.StringVersion_Standard;
+        }
+
+        private async Task Login()
+        {
+            User user = null;
+            try
+            {
+                user = await ClientManager.LoginAsync(UserInfo.UserName, UserInfo.Password);
+            }
+            catch (WebException ex)
+            {
+                Log.Error("LoginCommand->" + ex.Message, ex);
+            }
+            IsLoginFailed = user == null;
+            if (IsLoginFailed)
+            {
+                return;
+            }
+            CacheService.Current.User = user;
+            CacheService.Current.ViewProcess = CurrentViewProcess.Main;
+            await SetLoginData(user.UserName);
+            LocalClientService.SetAdditional("UserName", UserInfo.UserName);
+            LocalClientService.SetAdditional("Password", UserInfo.Password);
+            LocalClientService.SetAdditional("IsAutoLogin", IsAutoLogin.ToString());
+            if (CacheService.Current.DomainType == "Pro")
+            {
+                await UpdateDomainTypeLocal(DomainCBModel.Tag.ToString(), DomainCBModel.ID);
+            }
+            InitNotifyName();
         }
 
         private static void CheckUpdateLocalDB()
