@@ -14,8 +14,8 @@ using Prism.Interactivity.InteractionRequest;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
-using System.Net;
 using System.Linq;
+using System.Net;
 using System.Threading.Tasks;
 using System.Windows.Input;
 
@@ -1286,7 +1286,7 @@ namespace Client.Modules.LoginV2.ViewModels
             LocalClientService.SetAdditional("UserName", UserInfo.UserName);
             LocalClientService.SetAdditional("Password", UserInfo.Password);
             LocalClientService.SetAdditional("IsAutoLogin", IsAutoLogin.ToString());
-            if (CacheService.Current.DomainType == "Pro")
+            if (CacheService.Current.DomainType == "Pro" && DomainCBModel != null)
             {
                 await UpdateDomainTypeLocal(DomainCBModel.Tag.ToString(), DomainCBModel.ID);
             }
