@@ -112,30 +112,38 @@ namespace Update.Entry
                                 
                 downLoading.Loaded += new RoutedEventHandler(async (sender, e) =>
                 {
-                    string downPath;
-                    if (testDownPath!=null)                  
-                         downPath = await dataContext.DownFiles(processAction, testDownPath);                                      
-                    else
-                         downPath = await ClientManager.DownloadAsync(processAction);
-                    var backUps = Process.GetProcessesByName("Update For " + this.UpdateEntryParas.UpdateName);
-                    if (backUps.Any())
+                    try
                     {
-                        try
+                        string downPath;
+                        if (testDownPath!=null)                  
+                             downPath = await dataContext.DownFiles(processAction, testDownPath);                                      
+                        else
+                             downPath = await ClientManager.DownloadAsync(processAction);
+                        var backUps = Process.GetProcessesByName("Update For " + this.UpdateEntryParas.UpdateName);
+                        if (backUps.Any())
                         {
-                            backUps.ToList().ForEach(p => p.Kill());
-                        }
-                        catch
-                        {
-                            Log.Info("kill failed!");
-                        }
+                            try
+                            {
+                                backUps.ToList().ForEach(p => p.Kill());
+                            }
+                            catch
+                            {
+                                Log.Info("kill failed!");
+                            }
                         
-                    }                   
-                    await HandleUpdate(new HandlePaths
+                        }                   
+                        await HandleUpdate(new HandlePaths
+                        {
+                            TargetPath = downPath,
+                            UniquePath=this.UpdateEntryParas.Tag
+                        });
+                        ToUpdate(downPath);
+                    }
+                    catch (Exception ex)
                     {
-                        TargetPath = downPath,
-                        UniquePath=this.UpdateEntryParas.Tag
-                    });
-                    ToUpdate(downPath);
+                        Log.Error("Update Download Error！->" + this.UpdateParaModel.Server, ex);
+                        this.UpdateEntryParas?.ErrorAction?.Invoke(ex);
+                    }
                 });
                 downLoading.Topmost = false;
                 downLoading.ShowDialog();
@@ -235,7 +243,7 @@ namespace Update.Entry
                     }
                 case UpdateType.SandGlass:
                     {
-                        Arguments = string.Join(" ", ArgList.Where(t => ArgList.IndexOf(t) == 0 || ArgList.IndexOf(t) == 6 || ArgList.IndexOf(t) == 7 || ArgList.IndexOf(t) == 8).Select(T => ("\"" + T + "\"")));
+                        Arguments = string.Join(" ", ArgList.Where((t, i) => i == 0 || i == 6 || i == 7 || i == 8).Select(T => ("\"" + T + "\"")));
                         UpdateTmpPath = Path.Combine(Path.GetTempPath(), $@"{tmpUrl.DomainPathUnique}\TmpUpdate\Update For " + tmpUrl.UpdateName + ".exe");
                         break;
                     }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using Client.Basic;
 using Client.Common.Base;
@@ -87,7 +89,12 @@ namespace Client.Tests
             STSHelper.DataBase = live;
             File.SetLastWriteTime(live, DateTime.Now.AddDays(-1));
             await Loaded();
+            var broken = Path.Combine(Path.GetDirectoryName(live), "broken.dbl");
+            File.WriteAllText(broken, "{ not json");
+            File.SetLastWriteTime(broken, DateTime.Now.AddDays(-3));
+            await Loaded();
 
+            Assert.Equal(live, STSHelper.DataBase);
             Assert.Equal("secret", vm.UserInfo.Password);
             Assert.Equal(new[] { "live.docx", "older.docx" }, merged.OrderBy(n => n));
             Assert.False(File.Exists(older));
@@ -109,7 +116,17 @@ namespace Client.Tests
             var auto = await Loaded();
             auto.CheckAutoLogin();
             await Until(() => auto.NotifyName != null);
+            CacheService.Current.DomainType = "Pro";
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            _ = ClientManager.ConnectAsync("127.0.0.1", ((IPEndPoint)silent.LocalEndpoint).Port);
+            var slowDomains = await Loaded();
+            slowDomains.CheckAutoLogin();
+            await Task.Delay(1500);
+            silent.Stop();
+            await Until(() => slowDomains.IsLoginFailed);
 
+            Assert.Null(slowDomains.InputLoginUsers);
             Assert.Equal(new[] { "bob", "alice" }, listing.InputLoginUsers.Select(u => u.Info));
             Assert.Null(listing.NotifyName);
             Assert.Equal("Client : alice", auto.NotifyName);
@@ -147,9 +164,11 @@ namespace Client.Tests
         public async Task TranslationMessagesReachTheScreen()
         {
             var vm = await Screen();
-            vm.Menus = new ObservableCollection<MenuInfoVModel> { new MenuInfoVModel { Tag = "settings" } };
             var cancels = new List<object>();
             MessageBase.Register("CancelTranslate", cancels.Add);
+            vm.Menus = new ObservableCollection<MenuInfoVModel>();
+            MessageBase.Notify("UpdateTranslateMenu", "false");
+            vm.Menus.Add(new MenuInfoVModel { Tag = "settings" });
 
             MessageBase.Notify("UpdateTranslateMenu", "true");
             MessageBase.Notify("UpdateTranslateMenu", "true");

@@ -69,7 +69,7 @@ namespace Client.Modules.LoginV2.ViewModels
             }
             else
             {
-                if (Menus.First().Tag.ToString() == "canceltranslate")
+                if (Menus.FirstOrDefault()?.Tag.ToString() == "canceltranslate")
                 {
                     // The command is detached before removal, so the item no longer invokes the
                     // cancel action.
@@ -94,7 +94,7 @@ namespace Client.Modules.LoginV2.ViewModels
         {
             if (Arg == null)
             {
-                TransFileName = null;
+                StaticService.CacheService.Current.TransFileName = TransFileName = null;
                 return;
             }
             TransFileName = Arg.ToString();

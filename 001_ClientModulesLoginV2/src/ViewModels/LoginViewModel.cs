@@ -1075,10 +1075,10 @@ namespace Client.Modules.LoginV2.ViewModels
         {
             base.LoadedAction();
             var localRet = await InitLocalData();
-            // The domains load after local data, and hasRemenbered is set only after both awaits,
-            // so CheckAutoLogin reads the remembered state once this has finished.
-            await InitVersionDomains();
+            // hasRemenbered is set before the domains load, so a slow domain list doesn't hide the
+            // remembered state from CheckAutoLogin.
             hasRemenbered = localRet.Item2;
+            await InitVersionDomains();
             IsShowGuide = CacheService.Current.IsShowGuide;
         }
 
@@ -1318,13 +1318,13 @@ namespace Client.Modules.LoginV2.ViewModels
                             STSHelper.GetTableNames();
                             var trans = STSHelper.FindAllKeyValues<long, LocalEventModel>("Table_OpenTranslatedFiles", null).ToList();
                             // The live path is restored before AddRows so the rows land in the
-                            // current database. If the read throws, this line is skipped and
-                            // STSHelper.DataBase stays on the old file.
+                            // current database; the catch restores it when the read throws.
                             STSHelper.DataBase = dbStr;
                             STSHelper.AddRows("Table_OpenTranslatedFiles", trans);
                         }
                         catch (Exception ex)
                         {
+                            STSHelper.DataBase = dbStr;
                             Log.Error(ex.Message, ex);
                         }
                         finally
