@@ -45,7 +45,7 @@ namespace Update.Entry
 
         }
 
-        private void Grid_MouseMove(object sender, MouseButtonEventArgs e)
+        private void Grid_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             this.DragMove();
         }

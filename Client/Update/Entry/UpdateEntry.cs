@@ -203,26 +203,26 @@ namespace Update.Entry
         {
             Process process = new Process();
             string fileName = Process.GetCurrentProcess().MainModule.FileName;
-            var tmpUrl = new { currentDir = Environment.CurrentDirectory, ServerIP = this.UpdateEntryParas.Server,
+            var updateArgs = new { currentDir = Environment.CurrentDirectory, ServerIP = this.UpdateEntryParas.Server,
                                DomainType= this.UpdateEntryParas.Tag, DomainPathUnique= this.UpdateEntryParas.Tag,TmpPath="",                       
                                Version= this.UpdateEntryParas.Version.ToString(),downPath, currentPId = Process.GetCurrentProcess().Id.ToString(),
                                Tag=this.UpdateEntryParas.Tag,UpdateName= Path.GetFileNameWithoutExtension(fileName),
                                isForeignVersion = UpdateLanguageManager.IsForeignVersion
             };
 
-            Log.Info("ToUpdate Arguments->" + tmpUrl.ToString());
+            Log.Info("ToUpdate Arguments->" + updateArgs.ToString());
 
             var ArgList = new List<string>()
             {
-                tmpUrl.currentDir,
-                tmpUrl.ServerIP,
-                tmpUrl.DomainType,
-                tmpUrl.DomainPathUnique,
-                tmpUrl.TmpPath,
-                tmpUrl.Version,
-                tmpUrl.downPath,
-                tmpUrl.currentPId,
-                tmpUrl.Tag,
+                updateArgs.currentDir,
+                updateArgs.ServerIP,
+                updateArgs.DomainType,
+                updateArgs.DomainPathUnique,
+                updateArgs.TmpPath,
+                updateArgs.Version,
+                updateArgs.downPath,
+                updateArgs.currentPId,
+                updateArgs.Tag,
 
             };
             string Arguments = string.Empty;
@@ -232,19 +232,19 @@ namespace Update.Entry
                 case UpdateType.TELBEZO:
                     {
                         Arguments = string.Join(" ", ArgList.Select(T => ("\"" + T + "\"")));
-                        UpdateTmpPath = Path.Combine(Path.GetTempPath(), $@"{tmpUrl.DomainPathUnique}\TmpUpdate\Update For " + tmpUrl.UpdateName + ".exe");
+                        UpdateTmpPath = Path.Combine(Path.GetTempPath(), $@"{updateArgs.DomainPathUnique}\TmpUpdate\Update For " + updateArgs.UpdateName + ".exe");
                         break;
                     }
                 case UpdateType.DrariniaConverter:
                     {
                          Arguments = string.Join(" ", ArgList.Where(t=>ArgList.IndexOf(t)==0||ArgList.IndexOf(t)==6 || ArgList.IndexOf(t) == 7).Select(T => ("\"" + T + "\"")));
-                         UpdateTmpPath = Path.Combine(Path.GetTempPath(), $@"{tmpUrl.DomainPathUnique}\TmpUpdate\Update For " + tmpUrl.UpdateName + ".exe");
+                         UpdateTmpPath = Path.Combine(Path.GetTempPath(), $@"{updateArgs.DomainPathUnique}\TmpUpdate\Update For " + updateArgs.UpdateName + ".exe");
                          break;
                     }
                 case UpdateType.SandGlass:
                     {
                         Arguments = string.Join(" ", ArgList.Where((t, i) => i == 0 || i == 6 || i == 7 || i == 8).Select(T => ("\"" + T + "\"")));
-                        UpdateTmpPath = Path.Combine(Path.GetTempPath(), $@"{tmpUrl.DomainPathUnique}\TmpUpdate\Update For " + tmpUrl.UpdateName + ".exe");
+                        UpdateTmpPath = Path.Combine(Path.GetTempPath(), $@"{updateArgs.DomainPathUnique}\TmpUpdate\Update For " + updateArgs.UpdateName + ".exe");
                         break;
                     }
                 default: break;

@@ -981,7 +981,7 @@ namespace Client.Modules.LoginV2.ViewModels
             }
         }
 
-        private bool hasRemenbered { get; set; }
+        private bool hasRemembered { get; set; }
 
         public bool IsAutoLogin
         {
@@ -1075,9 +1075,9 @@ namespace Client.Modules.LoginV2.ViewModels
         {
             base.LoadedAction();
             var localRet = await InitLocalData();
-            // hasRemenbered is set before the domains load, so a slow domain list doesn't hide the
+            // hasRemembered is set before the domains load, so a slow domain list doesn't hide the
             // remembered state from CheckAutoLogin.
-            hasRemenbered = localRet.Item2;
+            hasRemembered = localRet.Item2;
             await InitVersionDomains();
             IsShowGuide = CacheService.Current.IsShowGuide;
         }
@@ -1152,13 +1152,13 @@ namespace Client.Modules.LoginV2.ViewModels
         public async void CheckAutoLogin()
         {
             IsAutoLogin = LocalClientService.GetIsAutoLogin(UserInfo.UserName);
-            // The one second wait gives LoadedAction time to set hasRemenbered, since that method
+            // The one second wait gives LoadedAction time to set hasRemembered, since that method
             // runs async void and CheckAutoLogin does not await it.
             await Task.Delay(1000);
             // Automatic login runs only when the user chose it, credentials were remembered, the
             // last attempt didn't fail and the first connection is up. Without a connection
             // neither branch runs and the user list stays unloaded.
-            if (IsAutoLogin && hasRemenbered && !IsLoginFailed && CacheService.Current.IsInitConnected)
+            if (IsAutoLogin && hasRemembered && !IsLoginFailed && CacheService.Current.IsInitConnected)
             {
                 Log.Info("CheckAutoLogin!->LoginCommand!");
                 LoginCommand.Execute(null);

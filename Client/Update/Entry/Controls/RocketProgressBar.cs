@@ -41,40 +41,40 @@ namespace Update.Entry.Controls
         {
             if (Track != null)
             {
-                GetRocketSB();
+                AnimateRocket();
             }
         }
 
-        private void GetBigSB()
+        private void AnimateIndicatorWidth()
         {
-            var p = this.Value / 100;
-            var TrackWidth = Track.ActualWidth * p;
+            var percent = this.Value / 100;
+            var TrackWidth = Track.ActualWidth * percent;
             var SB = new Storyboard();
-            var daukf = new DoubleAnimationUsingKeyFrames();
-            daukf.KeyFrames.Add(new EasingDoubleKeyFrame()
+            var widthAnimation = new DoubleAnimationUsingKeyFrames();
+            widthAnimation.KeyFrames.Add(new EasingDoubleKeyFrame()
             {
                 Value = TrackWidth,
                 KeyTime = TimeSpan.FromSeconds(0.2)
             });
-            SB.Children.Add(daukf);
-            Storyboard.SetTargetProperty(daukf, new PropertyPath(FrameworkElement.WidthProperty));
-            Storyboard.SetTarget(daukf, Indicator);
+            SB.Children.Add(widthAnimation);
+            Storyboard.SetTargetProperty(widthAnimation, new PropertyPath(FrameworkElement.WidthProperty));
+            Storyboard.SetTarget(widthAnimation, Indicator);
             SB.Begin();
         }
-        private void GetRocketSB()
+        private void AnimateRocket()
         {
             var percent = this.Value / 100;
 
             var StoryboardFillBack = new Storyboard();
-            BuildDouleKeyFrames(StoryboardFillBack, FillBack, new PropertyPath(FrameworkElement.HeightProperty), BuildKeyFrame(percent * 200, 0.5));
+            BuildDoubleKeyFrames(StoryboardFillBack, FillBack, new PropertyPath(FrameworkElement.HeightProperty), BuildKeyFrame(percent * 200, 0.5));
 
             var StoryBoard = new Storyboard();
-            BuildDouleKeyFrames(StoryBoard, PathListBox, new PropertyPath("(ec:PathListBox.LayoutPaths)[0].(ec:LayoutPath.Start)"), BuildKeyFrame(percent, 0.5));
+            BuildDoubleKeyFrames(StoryBoard, PathListBox, new PropertyPath("(ec:PathListBox.LayoutPaths)[0].(ec:LayoutPath.Start)"), BuildKeyFrame(percent, 0.5));
 
             if (Value >= 70)
             {
-                BuildDouleKeyFrames(StoryBoard, PathListBox, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(ScaleTransform.ScaleY)"), BuildKeyFrame((1 - percent) * 3, 0.5));
-                BuildDouleKeyFrames(StoryBoard, PathListBox, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(ScaleTransform.ScaleX)"), BuildKeyFrame((1 - percent) * 3, 0.5));
+                BuildDoubleKeyFrames(StoryBoard, PathListBox, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(ScaleTransform.ScaleY)"), BuildKeyFrame((1 - percent) * 3, 0.5));
+                BuildDoubleKeyFrames(StoryBoard, PathListBox, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(ScaleTransform.ScaleX)"), BuildKeyFrame((1 - percent) * 3, 0.5));
             }
 
             StoryBoard.Completed += new EventHandler((sender, e) =>
@@ -105,7 +105,7 @@ namespace Update.Entry.Controls
             Storyboard.SetTarget(StartAni, PathListBox);
         }
 
-        private DoubleAnimationUsingKeyFrames BuildDouleKeyFrames(Storyboard Storyboard, FrameworkElement target, PropertyPath propertyPath, params EasingDoubleKeyFrame[] frames)
+        private DoubleAnimationUsingKeyFrames BuildDoubleKeyFrames(Storyboard Storyboard, FrameworkElement target, PropertyPath propertyPath, params EasingDoubleKeyFrame[] frames)
         {
             DoubleAnimationUsingKeyFrames DoubleAnimationUsingKeyFrames = new DoubleAnimationUsingKeyFrames();
             frames.ToList().ForEach(frame =>
@@ -145,24 +145,24 @@ namespace Update.Entry.Controls
         {
             if (Track != null)
             {
-                GetBigSB();            
+                AnimateIndicatorWidth();            
             }
         }
 
-        private void GetBigSB()
+        private void AnimateIndicatorWidth()
         {
-            var p = this.Value / 100;
-            var TrackWidth = Track.ActualWidth * p;
+            var percent = this.Value / 100;
+            var TrackWidth = Track.ActualWidth * percent;
             var SB = new Storyboard();
-            var daukf = new DoubleAnimationUsingKeyFrames();
-            daukf.KeyFrames.Add(new EasingDoubleKeyFrame()
+            var widthAnimation = new DoubleAnimationUsingKeyFrames();
+            widthAnimation.KeyFrames.Add(new EasingDoubleKeyFrame()
             {
                 Value = TrackWidth,
                 KeyTime = TimeSpan.FromSeconds(0.5)
             });
-            SB.Children.Add(daukf);
-            Storyboard.SetTargetProperty(daukf, new PropertyPath(FrameworkElement.WidthProperty));
-            Storyboard.SetTarget(daukf, Indicator);
+            SB.Children.Add(widthAnimation);
+            Storyboard.SetTargetProperty(widthAnimation, new PropertyPath(FrameworkElement.WidthProperty));
+            Storyboard.SetTarget(widthAnimation, Indicator);
             SB.Begin();
         }
     }
