@@ -33,7 +33,7 @@ namespace Update.Entry
                 Version = _Par.Version,
                 Port = _Par.Port,
                 Server = _Par.Server,
-                TempFolder = Path.Combine((Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)), _Par.UpdateName + @"\Update"),
+                TempFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), _Par.UpdateName + @"\Update"),
 				UpdateName = _Par.UpdateName,
                 UILang = _Par.UILang,
             };
@@ -98,7 +98,7 @@ namespace Update.Entry
             Action<double> processAction = (percent) =>
             {
                 Log.Info("Update DownloadAsync->" + percent);
-                dataContext.DownLoadPercent = double.Parse(percent.ToString());
+                dataContext.DownLoadPercent = percent;
             };
      
             Application.Current.Dispatcher.Invoke(new Action(() =>

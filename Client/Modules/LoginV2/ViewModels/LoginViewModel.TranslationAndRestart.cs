@@ -120,8 +120,7 @@ namespace Client.Modules.LoginV2.ViewModels
             // Each item is wrapped in double quotes so values with spaces, such as the restarting
             // label or the exe path, each reach the helper as one argument. Quotes inside a value
             // are not escaped.
-            var Arguments = string.Join(" ", list.Select(T => "\"" + T + "\""));
-            startInfo.Arguments = Arguments;
+            startInfo.Arguments = string.Join(" ", list.Select(T => "\"" + T + "\""));
             process.StartInfo = startInfo;
             return process;
         }

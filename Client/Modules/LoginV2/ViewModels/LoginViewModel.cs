@@ -614,7 +614,7 @@ namespace Client.Modules.LoginV2.ViewModels
         public bool ShowFirstMemory
         {
             get { return _ShowFirstMemory; }
-            set { SetProperty<bool>(ref _ShowFirstMemory, value, "ShowFirstMemory"); }
+            set { SetProperty(ref _ShowFirstMemory, value, "ShowFirstMemory"); }
         }
 
 
@@ -1186,7 +1186,7 @@ namespace Client.Modules.LoginV2.ViewModels
                 // Index is taken as count + 1 only when a row keyed by the current count exists.
                 // With an empty list, or with keys that don't run from 1 up, the new user gets
                 // index 1 and may overwrite that row.
-                if (LocalClientService.FindData<long, LocalEventModel>("loginuserlist", (i, e) => i.ToString() == count.ToString()) == null)
+                if (LocalClientService.FindData<long, LocalEventModel>("loginuserlist", (i, e) => i == count) == null)
                 {
                     model.Index = 1;
                 }
